@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class NPCWalkPoint : MonoBehaviour
+{
+    public GameObject[] NextOptions;
+}
