@@ -1,0 +1,117 @@
+// Stand-in for the engine's UI controls, event system and UnityEvent: values kept, Return clicks the selected button.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToArray()) call();
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+
+    public class Selectable : Behaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public UnityEngine.Events.UnityEvent onClick = new UnityEngine.Events.UnityEvent();
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn;
+    }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+    }
+
+    // Clamped to its bounds.
+    public class Slider : Selectable
+    {
+        public float minValue;
+        public float maxValue = 1;
+        float current;
+        public Transform fillRect;
+
+        public float value
+        {
+            get { return current; }
+            set { current = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+        }
+
+        public float normalizedValue
+        {
+            get { return maxValue == minValue ? 0 : (current - minValue) / (maxValue - minValue); }
+            set { this.value = minValue + (maxValue - minValue) * value; }
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            public string text;
+        }
+
+        public List<OptionData> options = new List<OptionData>();
+        public int value;
+        public string ShownText = "";
+
+        public void ClearOptions() { options.Clear(); }
+
+        public void AddOptions(List<string> list)
+        {
+            foreach (string s in list) options.Add(new OptionData { text = s });
+        }
+
+        public void RefreshShownValue() { ShownText = value < options.Count ? options[value].text : ""; }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : MonoBehaviour
+    {
+        public GameObject currentSelectedGameObject;
+
+        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+
+        // The input module: Return clicks the selected button.
+        void Update()
+        {
+            if (!Input.GetKeyDown(KeyCode.Return) || !currentSelectedGameObject || !currentSelectedGameObject.activeInHierarchy) return;
+            UnityEngine.UI.Button button = currentSelectedGameObject.GetComponent<UnityEngine.UI.Button>();
+            if (button && button.interactable) button.onClick.Invoke();
+        }
+    }
+}
