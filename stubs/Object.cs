@@ -45,6 +45,21 @@ namespace UnityEngine
             obj.Destroyed = true;
         }
 
+        // Components of the given type on objects active in the scene.
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject o in Engine.Objects)
+            {
+                if (!o.activeInHierarchy) continue;
+                foreach (Component c in o.Components)
+                {
+                    if (c is T t) found.Add(t);
+                }
+            }
+            return found.ToArray();
+        }
+
         public static GameObject Instantiate(GameObject original)
         {
             Dictionary<object, object> map = new Dictionary<object, object>();

@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from an empty scene and empty PlayerPrefs.
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected GameTest()
     {
@@ -14,5 +14,42 @@ public abstract class GameTest
         Engine.Reset();
         PlayerPrefs.Reload();
         PlayerPrefs.DeleteAll();
+        Scenes.Register();
+    }
+
+    // A script that threw during the test fails it, as an error in the engine's console would show.
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    // The main scene as the start builds it, after its first frame.
+    protected static MainScene Main()
+    {
+        Scenes.Build(1);
+        Engine.Frame();
+        return Scenes.Main;
+    }
+
+    protected static void Press(KeyCode key)
+    {
+        Input.Press(key);
+        Engine.Frame();
+    }
+
+    // Return on the selected StartGame button, as a player starts.
+    protected static MainScene Started()
+    {
+        MainScene main = Main();
+        Press(KeyCode.Return);
+        return main;
+    }
+
+    // The player walks up to the car and presses F.
+    protected static void EnterCar(MainScene main)
+    {
+        main.Player.transform.position = main.Car.transform.position + new Vector3(0, -0.6f, -3);
+        Engine.Frame();
+        Press(KeyCode.F);
     }
 }

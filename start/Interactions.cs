@@ -1,0 +1,9 @@
+using UnityEngine;
+using static Build;
+
+public partial class MainScene
+{
+    void BuildInteractions()
+    {
+    }
+}
