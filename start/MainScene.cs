@@ -42,7 +42,7 @@ public partial class MainScene
     void BuildAll()
     {
         GameObject ground = Obj("Terrain", null, 0, 0, 0);
-        Box<BoxCollider>(ground, 2000, 10, 2000);
+        Box<BoxCollider>(ground, 400, 10, 400);
         ground.tag = "Streets";
         Terrain terrain = ground.AddComponent<Terrain>();
 
@@ -448,7 +448,8 @@ public partial class MainScene
     {
         Vehicle vehicle = root.AddComponent<Vehicle>();
         vehicle.Price = price;
-        vehicle.GaragePosition = Obj(root.name + "Garage", null, root.transform.position.x, root.transform.position.y, root.transform.position.z).transform;
+        // The garage row lies behind the player's start.
+        vehicle.GaragePosition = Obj(root.name + "Garage", null, root.transform.position.x, root.transform.position.y, -20).transform;
         vehicle.SmokeParticles = new[] { Hidden(Obj("Smoke", root)) };
         vehicle.FocusPoint = Obj("Focus", root, 0, 1, 0).transform;
         vehicle.FPVCameraPosition = Obj("FPV", root, -0.4f, 1.1f, 0).transform;

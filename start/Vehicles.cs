@@ -1,9 +1,215 @@
+extern alias part2;
 using UnityEngine;
+using UnityEngine.UI;
 using static Build;
 
+// Vehicles for sale, the gas station and game area, a breakable crate, street traffic and the sea.
 public partial class MainScene
 {
+    public Vehicle Pickup, Helicopter, Plane, Boat;
+    public GameObject GasStation, Crate, BotArea, Barrier;
+    public Bot TrafficBot;
+    public part2::AICar AICar;
+
     void BuildVehicles()
     {
+        Pickup = ShopVehicles[0];
+        BodyBox(Car.gameObject);
+        BodyBox(Pickup.gameObject);
+
+        GameObject area = Obj("GameArea");
+        Box<BoxCollider>(area, 1000, 400, 1000, true);
+        GasStation = Obj("GasStation", null, 40, 6, 40);
+        Box<BoxCollider>(GasStation, 10, 4, 10, true);
+        GasStation.tag = "GasStation";
+        Crate = Obj("Crate", null, 0, 5.6f, 25);
+        Box<BoxCollider>(Crate, 1, 1, 1);
+        Crate.tag = "Breakable";
+        Crate.AddComponent<BreakableObject>();
+
+        Helicopter = BuildHelicopter();
+        Plane = BuildPlane();
+        Boat = BuildBoat();
+        ShopVehicles.Add(Helicopter);
+        ShopVehicles.Add(Plane);
+        ShopVehicles.Add(Boat);
+        BuildTraffic();
+    }
+
+    // The car's solid body sits above its wheels, clear of the road.
+    static void BodyBox(GameObject vehicle)
+    {
+        GameObject body = Obj("Body", vehicle, 0, 0.2f, 0);
+        Box<BoxCollider>(body, 2, 0.8f, 4);
+    }
+
+    GameObject VehicleRoot(string name, float x, float y, float z, float mass)
+    {
+        GameObject root = Obj(name, null, x, y, z);
+        root.AddComponent<Rigidbody>().mass = mass;
+        root.AddComponent<CapsuleCollider>().radius = 1;
+        root.AddComponent<AudioSource>();
+        BodyBox(root);
+        return root;
+    }
+
+    Vehicle BuildHelicopter()
+    {
+        GameObject root = VehicleRoot("Helicopter", -30, 5.6f, 8, 1000);
+        Vehicle vehicle = AddVehicle(root, 8000);
+        vehicle.IsAHelicopter = true;
+        vehicle.CanUseHat = false;
+        vehicle.NormalDrag = 1;
+        Helicopter heli = root.AddComponent<Helicopter>();
+        heli.Speed = 200000;
+        heli.TurnForce = 20000;
+        heli.UpForce = 50000;
+        heli.SideTilt = 20;
+        heli.FrontTilt = 20;
+        heli.TiltSpeed = 2;
+        heli.DesiredRotation = Obj("HelicopterDesiredRotation").transform;
+        heli.DesiredHeightAdjustmentSpeed = 3;
+        heli.Helix = new[] { Obj("Rotor", root, 0, 1.5f, 0) };
+        heli.HelixSpeed = 720;
+        heli.Lights = new[] { Hidden(Obj("HelicopterLights", root)) };
+        heli.LightSwitchSound = new[] { Obj("HelicopterLightSwitch", root).AddComponent<AudioSource>() };
+        heli.FuelUsage = 0.5f;
+        heli.EngineSound = root.GetComponent<AudioSource>();
+        heli.EngineSoundVolume = 0.9f;
+        return vehicle;
+    }
+
+    Vehicle BuildPlane()
+    {
+        GameObject root = VehicleRoot("Plane", -60, 5.6f, 8, 1200);
+        Vehicle vehicle = AddVehicle(root, 15000);
+        vehicle.IsAPlane = true;
+        Plane plane = root.AddComponent<Plane>();
+        plane.WheelTorque = 300;
+        plane.WheelSteerAngle = 20;
+        plane.ForwardForce = 6000;
+        plane.BrakeForce = 500;
+        plane.FrontTiltForce = 2000;
+        plane.TurnForce = 2000;
+        plane.SideTiltForce = 2000;
+        plane.WheelColliders = new WheelCollider[3];
+        plane.WheelMeshes = new Transform[3];
+        float[,] spots = { { 0, 2 }, { -1.5f, -1 }, { 1.5f, -1 } };
+        for (int i = 0; i < 3; i++)
+        {
+            WheelCollider wheel = Obj("PlaneWheel" + i, root, spots[i, 0], -0.3f, spots[i, 1]).AddComponent<WheelCollider>();
+            wheel.radius = 0.35f;
+            wheel.suspensionDistance = 0.2f;
+            plane.WheelColliders[i] = wheel;
+            plane.WheelMeshes[i] = Obj("PlaneWheelMesh" + i, root).transform;
+        }
+        plane.TurningColliders = new[] { plane.WheelColliders[0] };
+        plane.Helix = new[] { Obj("Propeller", root, 0, 0.5f, 3) };
+        plane.HelixSpeed = 1440;
+        plane.Fuel = 100;
+        plane.FuelUsage = 1;
+        plane.HeightText = Label("HeightText", PCGameUI);
+        plane.HeightWarning = Hidden(Obj("HeightWarning", PCGameUI));
+        Label("HeightWarningText", plane.HeightWarning, "Low Altitude!");
+        return vehicle;
+    }
+
+    // The sea lies east of the island, its surface at height 1.5.
+    Vehicle BuildBoat()
+    {
+        GameObject root = VehicleRoot("Boat", 250, 1.5f, 0, 500);
+        Vehicle vehicle = AddVehicle(root, 5000);
+        vehicle.IsABoat = true;
+        root.AddComponent<FloatingPhysics>();
+        FloatingPhysics floating = root.GetComponent<FloatingPhysics>();
+        floating.OverWaterDrag = 1;
+        floating.MinWaveTime = 2;
+        floating.MaxWaveTime = 6;
+        floating.MinWaveForce = 500;
+        floating.MaxWaveForce = 1500;
+        Boat boat = root.AddComponent<Boat>();
+        boat.Speed = 60000;
+        boat.ReverseSpeed = 30000;
+        boat.TurnForce = 10000;
+        boat.TiltForce = 2000;
+        boat.FuelUsage = 1;
+        return vehicle;
+    }
+
+    // A traffic bot in its area with a barrier by the road, and a car of the other part on its loop.
+    void BuildTraffic()
+    {
+        BotArea = Obj("BotArea", null, 100, 6, 0);
+        Box<BoxCollider>(BotArea, 60, 10, 200, true);
+        Barrier = Obj("Barrier", null, 96, 6, -36);
+        Box<BoxCollider>(Barrier, 2, 2, 2);
+
+        GameObject root = Obj("TrafficBot", null, 100, 5.6f, -50);
+        root.AddComponent<Rigidbody>().mass = 500;
+        BodyBox(root);
+        TrafficBot = root.AddComponent<Bot>();
+        TrafficBot.RaceToFollow = new Race[0];
+        TrafficBot.MinSpeed = 60;
+        TrafficBot.MaxSpeed = 90;
+        TrafficBot.SteerAngle = 30;
+        TrafficBot.LeftSensor = Obj("LeftSensor", root, -0.8f, 0.3f, 1.5f).transform;
+        TrafficBot.LeftSensor.localEulerAngles = new Vector3(0, -30, 0);
+        TrafficBot.FrontSensor = Obj("FrontSensor", root, 0, 0.3f, 1.9f).transform;
+        TrafficBot.RightSensor = Obj("RightSensor", root, 0.8f, 0.3f, 1.5f).transform;
+        TrafficBot.RightSensor.localEulerAngles = new Vector3(0, 30, 0);
+        TrafficBot.SensorMaxDistance = 15;
+        TrafficBot.WheelColliders = new WheelCollider[4];
+        TrafficBot.WheelMeshes = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            WheelCollider wheel = Obj("BotWheel" + i, root, i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.3f : -1.3f).AddComponent<WheelCollider>();
+            wheel.radius = 0.35f;
+            wheel.suspensionDistance = 0.2f;
+            TrafficBot.WheelColliders[i] = wheel;
+            TrafficBot.WheelMeshes[i] = Obj("BotWheelMesh" + i, root).transform;
+        }
+        TrafficBot.SteeringWheel = new[] { Obj("BotSteeringWheel", root, -0.4f, 0.8f, 0.5f) };
+        TrafficBot.Hand0Position = Obj("BotHand0Position", root, -0.6f, 0.8f, 0.5f).transform;
+        TrafficBot.Hand1Position = Obj("BotHand1Position", root, -0.2f, 0.8f, 0.5f).transform;
+        GameObject driver = Driver("BotDriver", root);
+        TrafficBot.Hand0 = Obj("BotHand0", driver).transform;
+        TrafficBot.Hand1 = Obj("BotHand1", driver).transform;
+        TrafficBot.CharacterAnimator = driver.GetComponent<Animator>();
+
+        GameObject border = Obj("BotBorderLimit", null, -100, 6, -100);
+        Box<BoxCollider>(border, 60, 20, 60, true);
+        Box<BoxCollider>(Obj("TurnRight1", null, -100, 6, -80), 6, 4, 6, true);
+        Box<BoxCollider>(Obj("TurnLeft1", null, -85, 6, -80), 6, 4, 6, true);
+        GameObject ai = Obj("AICar", null, -100, 5.6f, -120);
+        ai.AddComponent<Rigidbody>();
+        Box<BoxCollider>(ai, 2, 1.5f, 4);
+        AICar = ai.AddComponent<part2::AICar>();
+        AICar.Speed = 3;
+        AICar.BLC = Obj("BLC", ai, -0.8f, -0.3f, -1.3f);
+        AICar.BRC = Obj("BRC", ai, 0.8f, -0.3f, -1.3f);
+        AICar.FLC = Obj("FLC", ai, -0.8f, -0.3f, 1.3f);
+        AICar.FRC = Obj("FRC", ai, 0.8f, -0.3f, 1.3f);
+        foreach (GameObject wheel in new[] { AICar.BLC, AICar.BRC, AICar.FLC, AICar.FRC }) wheel.AddComponent<WheelCollider>();
+        AICar.BLM = Obj("BLM", ai);
+        AICar.BRM = Obj("BRM", ai);
+        AICar.FLM = Obj("FLM", ai);
+        AICar.FRM = Obj("FRM", ai);
+    }
+
+    // A seated character: outfit items, Animator and CharacterManager, as drivers and people have.
+    static GameObject Driver(string name, GameObject parent)
+    {
+        GameObject driver = Obj(name, parent);
+        driver.AddComponent<Animator>();
+        CharacterManager outfit = driver.AddComponent<CharacterManager>();
+        outfit.RandomStyle = true;
+        outfit.Faces = Items("Face", driver, 2);
+        outfit.Glasses = Items("Glasses", driver, 2);
+        outfit.Sweaters = Items("Sweater", driver, 2);
+        outfit.Pants = Items("Pants", driver, 2);
+        outfit.Shoes = Items("Shoes", driver, 2);
+        outfit.Hats = Items("Hat", driver, 2);
+        outfit.Skins = Items("Skin", driver, 2);
+        return driver;
     }
 }

@@ -45,11 +45,21 @@ public abstract class GameTest : IDisposable
         return main;
     }
 
-    // The player walks up to the car and presses F.
-    protected static void EnterCar(MainScene main)
+    protected static void Own(params string[] names)
     {
-        main.Player.transform.position = main.Car.transform.position + new Vector3(0, -0.6f, -3);
+        foreach (string name in names) PlayerPrefs.SetInt(name + "Bought", 1);
+    }
+
+    // The player walks up to the vehicle and presses F.
+    protected static void Enter(MainScene main, Vehicle vehicle)
+    {
+        main.Player.transform.position = vehicle.transform.position + new Vector3(0, -0.6f, -2);
         Engine.Frame();
         Press(KeyCode.F);
+    }
+
+    protected static bool Completed(string achievement)
+    {
+        return PlayerPrefs.GetInt("Achievement " + System.Array.IndexOf(MainScene.AchievementNames, achievement) + " Complete") == 1;
     }
 }

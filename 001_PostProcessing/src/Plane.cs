@@ -32,6 +32,7 @@ public class Plane : MonoBehaviour
     void Update()
     {
         UpdateWheelsPositions();
+        AudioManagement();
         if(Active)
             FuelManagement();
         // The propeller only spins while there is fuel, so a stalled plane shows a still rotor.
