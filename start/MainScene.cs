@@ -15,7 +15,7 @@ public partial class MainScene
         "Soda King", "Racer", "First Race", "Gears!", "Traveller", "Just On Time!"
     };
 
-    public GameObject Canvas, MainMenu, PCGameUI, PauseMenu, CameraCenter, MainCamera, Interaction, FuelWarning;
+    public GameObject Canvas, MainMenu, PCGameUI, PauseMenu, SettingsScreen, CheatsScreen, CameraCenter, MainCamera, Interaction, FuelWarning;
     public UserInterface UserInterface;
     public SettingsMenu Settings;
     public Hints Hints;
@@ -62,6 +62,7 @@ public partial class MainScene
         PCUI.Vehicles = ObjectsOf(ShopVehicles);
         PCUI.Races = ObjectsOf(Races);
         BuildShop();
+        BuildMenus();
     }
 
     static GameObject[] ObjectsOf<T>(List<T> list) where T : Component
@@ -114,9 +115,12 @@ public partial class MainScene
         Player = player.AddComponent<Player>();
         Character = player.AddComponent<CharacterManager>();
         player.AddComponent<Animator>();
-        player.AddComponent<Rigidbody>().mass = 70;
+        // Drag stands in for the ground's friction, so the player stops when no longer driven.
+        Rigidbody body = player.AddComponent<Rigidbody>();
+        body.mass = 70;
+        body.drag = 2;
         player.AddComponent<CapsuleCollider>();
-        Player.Speed = 3;
+        Player.Speed = 6;
         Player.RotationSpeed = 5;
         Player.JumpForce = 15000;
         Player.FPVCameraPosition = Obj("PlayerFPV", player, 0, 1.7f, 0.2f).transform;
@@ -197,7 +201,8 @@ public partial class MainScene
 
     void BuildSettings(Terrain terrain)
     {
-        GameObject menu = Hidden(Obj("SettingsMenu", Canvas));
+        GameObject menu = SettingsScreen = Hidden(Obj("SettingsMenu", Canvas));
+        Btn("CloseSettings", menu, () => UserInterface.CloseMenu(menu));
         Settings.CameraCenter = Rig;
         Settings.Cameras = new[] { MainCamera };
         Settings.Terrains = new[] { terrain };
@@ -271,7 +276,8 @@ public partial class MainScene
 
     void BuildCheats()
     {
-        GameObject menu = Hidden(Obj("CheatsMenu", Canvas));
+        GameObject menu = CheatsScreen = Hidden(Obj("CheatsMenu", Canvas));
+        Btn("CloseCheats", menu, () => UserInterface.CloseMenu(menu));
         Cheats.InputField = Obj("CheatInput", menu).AddComponent<InputField>();
         Btn("EnterCheat", menu, () => Cheats.EnterCheat());
         Cheats.FeedBackScreen = Hidden(Obj("CheatFeedBack", Canvas));
@@ -282,7 +288,7 @@ public partial class MainScene
 
     void BuildNotebook()
     {
-        GameObject notebook = Obj("Notebook", null, -8, 5.5f, -4);
+        GameObject notebook = Obj("Notebook", null, 5, 5.5f, 5);
         Box<BoxCollider>(notebook, 1, 1, 1, true);
         PCUI = notebook.AddComponent<PCUI>();
         Computer = notebook.AddComponent<Computer>();
@@ -319,7 +325,7 @@ public partial class MainScene
             PCUI.AchievementsColors[i] = new Color(1, 0.8f, (float)i / count, 1);
         }
         PCUI.UncompletedColor = new Color(0.5f, 0.5f, 0.5f, 1);
-        PCUI.AchievementPopUp = Hidden(Obj("AchievementPopUp", PCGameUI));
+        PCUI.AchievementPopUp = Obj("AchievementPopUp", PCGameUI);
         PCUI.AchievementPopUp.AddComponent<Image>();
         PCUI.AchievementPopUp.AddComponent<Animator>();
         PCUI.AchievementPopUpImage = Obj("AchievementPopUpImage", PCUI.AchievementPopUp).AddComponent<Image>();

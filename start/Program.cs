@@ -32,7 +32,7 @@ public static class Program
             Console.WriteLine("> " + line);
             if (!Step(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
             {
-                Console.WriteLine("? press KEY.. | hold KEY | release KEY | axis VALUE NAME | click BUTTON | type TEXT | frames N | seconds S | quit");
+                Console.WriteLine("? press KEY.. | hold KEY | release KEY | axis VALUE NAME | click BUTTON | set CONTROL VALUE | type TEXT | frames N | seconds S | quit");
             }
             Show();
         }
@@ -72,6 +72,8 @@ public static class Program
                 button.onClick.Invoke();
                 Engine.Frame();
                 return true;
+            case "set":
+                return Set(words);
             case "type":
                 foreach (InputField field in UnityEngine.Object.FindObjectsOfType<InputField>()) field.text = rest;
                 return true;
@@ -88,6 +90,35 @@ public static class Program
                 return true;
         }
         return false;
+    }
+
+    // A slider, toggle or dropdown changed by the player, which sends its value-changed event.
+    static bool Set(string[] words)
+    {
+        GameObject target = words.Length == 3 ? GameObject.Find(words[1]) : null;
+        float number;
+        if (!target || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return false;
+        Slider slider = target.GetComponent<Slider>();
+        Toggle toggle = target.GetComponent<Toggle>();
+        Dropdown dropdown = target.GetComponent<Dropdown>();
+        if (slider)
+        {
+            slider.value = number;
+            slider.onValueChanged.Invoke(slider.value);
+        }
+        else if (toggle)
+        {
+            toggle.isOn = number != 0;
+            toggle.onValueChanged.Invoke(toggle.isOn);
+        }
+        else if (dropdown)
+        {
+            dropdown.value = (int)number;
+            dropdown.onValueChanged.Invoke(dropdown.value);
+        }
+        else return false;
+        Engine.Frame();
+        return true;
     }
 
     // Texts and sliders that changed, screens shown or hidden, and where the player or vehicle is.

@@ -18,6 +18,23 @@ namespace UnityEngine.Events
     }
 }
 
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent<T0>
+    {
+        List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
+        }
+    }
+}
+
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
@@ -48,6 +65,7 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         public bool isOn;
+        public UnityEngine.Events.UnityEvent<bool> onValueChanged = new UnityEngine.Events.UnityEvent<bool>();
     }
 
     public class InputField : Selectable
@@ -62,6 +80,7 @@ namespace UnityEngine.UI
         public float maxValue = 1;
         float current;
         public Transform fillRect;
+        public UnityEngine.Events.UnityEvent<float> onValueChanged = new UnityEngine.Events.UnityEvent<float>();
 
         public float value
         {
@@ -86,6 +105,7 @@ namespace UnityEngine.UI
         public List<OptionData> options = new List<OptionData>();
         public int value;
         public string ShownText = "";
+        public UnityEngine.Events.UnityEvent<int> onValueChanged = new UnityEngine.Events.UnityEvent<int>();
 
         public void ClearOptions() { options.Clear(); }
 

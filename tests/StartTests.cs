@@ -26,7 +26,7 @@ public class StartTests : GameTest
         Assert.False(main.MainMenu.activeSelf);
         Assert.True(main.Rig.enabled);
         Input.SetAxis("Vertical", 1);
-        Engine.RunSeconds(4);
+        Engine.RunSeconds(5);
         Input.SetAxis("Vertical", 0);
         Assert.Equal("(F)", main.Rig.InteractionText.text);
         Assert.True(main.Interaction.activeSelf);
