@@ -144,37 +144,8 @@ public partial class MainScene
         Barrier = Obj("Barrier", null, 96, 6, -36);
         Box<BoxCollider>(Barrier, 2, 2, 2);
 
-        GameObject root = Obj("TrafficBot", null, 100, 5.6f, -50);
-        root.AddComponent<Rigidbody>().mass = 500;
-        BodyBox(root);
-        TrafficBot = root.AddComponent<Bot>();
+        TrafficBot = BuildBot("TrafficBot", 100, -50);
         TrafficBot.RaceToFollow = new Race[0];
-        TrafficBot.MinSpeed = 60;
-        TrafficBot.MaxSpeed = 90;
-        TrafficBot.SteerAngle = 30;
-        TrafficBot.LeftSensor = Obj("LeftSensor", root, -0.8f, 0.3f, 1.5f).transform;
-        TrafficBot.LeftSensor.localEulerAngles = new Vector3(0, -30, 0);
-        TrafficBot.FrontSensor = Obj("FrontSensor", root, 0, 0.3f, 1.9f).transform;
-        TrafficBot.RightSensor = Obj("RightSensor", root, 0.8f, 0.3f, 1.5f).transform;
-        TrafficBot.RightSensor.localEulerAngles = new Vector3(0, 30, 0);
-        TrafficBot.SensorMaxDistance = 15;
-        TrafficBot.WheelColliders = new WheelCollider[4];
-        TrafficBot.WheelMeshes = new Transform[4];
-        for (int i = 0; i < 4; i++)
-        {
-            WheelCollider wheel = Obj("BotWheel" + i, root, i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.3f : -1.3f).AddComponent<WheelCollider>();
-            wheel.radius = 0.35f;
-            wheel.suspensionDistance = 0.2f;
-            TrafficBot.WheelColliders[i] = wheel;
-            TrafficBot.WheelMeshes[i] = Obj("BotWheelMesh" + i, root).transform;
-        }
-        TrafficBot.SteeringWheel = new[] { Obj("BotSteeringWheel", root, -0.4f, 0.8f, 0.5f) };
-        TrafficBot.Hand0Position = Obj("BotHand0Position", root, -0.6f, 0.8f, 0.5f).transform;
-        TrafficBot.Hand1Position = Obj("BotHand1Position", root, -0.2f, 0.8f, 0.5f).transform;
-        GameObject driver = Driver("BotDriver", root);
-        TrafficBot.Hand0 = Obj("BotHand0", driver).transform;
-        TrafficBot.Hand1 = Obj("BotHand1", driver).transform;
-        TrafficBot.CharacterAnimator = driver.GetComponent<Animator>();
 
         GameObject border = Obj("BotBorderLimit", null, -100, 6, -100);
         Box<BoxCollider>(border, 60, 20, 60, true);
@@ -194,6 +165,42 @@ public partial class MainScene
         AICar.BRM = Obj("BRM", ai);
         AICar.FLM = Obj("FLM", ai);
         AICar.FRM = Obj("FRM", ai);
+    }
+
+    // A bot car: body, wheels with meshes, side sensors and a seated driver.
+    Bot BuildBot(string name, float x, float z)
+    {
+        GameObject root = Obj(name, null, x, 5.6f, z);
+        root.AddComponent<Rigidbody>().mass = 500;
+        BodyBox(root);
+        Bot bot = root.AddComponent<Bot>();
+        bot.MinSpeed = 60;
+        bot.MaxSpeed = 90;
+        bot.SteerAngle = 30;
+        bot.LeftSensor = Obj("LeftSensor", root, -0.8f, 0.3f, 1.5f).transform;
+        bot.LeftSensor.localEulerAngles = new Vector3(0, -30, 0);
+        bot.FrontSensor = Obj("FrontSensor", root, 0, 0.3f, 1.9f).transform;
+        bot.RightSensor = Obj("RightSensor", root, 0.8f, 0.3f, 1.5f).transform;
+        bot.RightSensor.localEulerAngles = new Vector3(0, 30, 0);
+        bot.SensorMaxDistance = 15;
+        bot.WheelColliders = new WheelCollider[4];
+        bot.WheelMeshes = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            WheelCollider wheel = Obj(name + "Wheel" + i, root, i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.3f : -1.3f).AddComponent<WheelCollider>();
+            wheel.radius = 0.35f;
+            wheel.suspensionDistance = 0.2f;
+            bot.WheelColliders[i] = wheel;
+            bot.WheelMeshes[i] = Obj(name + "WheelMesh" + i, root).transform;
+        }
+        bot.SteeringWheel = new[] { Obj(name + "SteeringWheel", root, -0.4f, 0.8f, 0.5f) };
+        bot.Hand0Position = Obj(name + "Hand0Position", root, -0.6f, 0.8f, 0.5f).transform;
+        bot.Hand1Position = Obj(name + "Hand1Position", root, -0.2f, 0.8f, 0.5f).transform;
+        GameObject driver = Driver(name + "Driver", root);
+        bot.Hand0 = Obj(name + "Hand0", driver).transform;
+        bot.Hand1 = Obj(name + "Hand1", driver).transform;
+        bot.CharacterAnimator = driver.GetComponent<Animator>();
+        return bot;
     }
 
     // A seated character: outfit items, Animator and CharacterManager, as drivers and people have.

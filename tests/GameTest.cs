@@ -45,6 +45,13 @@ public abstract class GameTest : IDisposable
         return main;
     }
 
+    // Runs frames until the condition holds, a minute of game time at most.
+    protected static void RunUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 60 && !condition(); i++) Engine.Frame();
+        Assert.True(condition());
+    }
+
     protected static void Own(params string[] names)
     {
         foreach (string name in names) PlayerPrefs.SetInt(name + "Bought", 1);

@@ -414,6 +414,15 @@ public class TrafficTests : GameTest
     }
 
     [Fact]
+    public void BotOpensTheGarageDoorItReaches()
+    {
+        MainScene main = Main();
+        main.TrafficBot.transform.position = main.GarageDoor.transform.position;
+        Engine.Frame();
+        Assert.True(main.GarageDoor.Opened);
+    }
+
+    [Fact]
     public void AICarDrivesTurnsAtItsMarkersAndReturnsFromTheBorder()
     {
         MainScene main = Main();
