@@ -127,13 +127,7 @@ public partial class MainScene
         Player.HeadBone = Obj("Head", player, 0, 1.6f, 0).transform;
         Player.Ferry = new List<GameObject>();
         Player.CameraManagement = Rig;
-        Character.Faces = Items("Face", player, 2);
-        Character.Glasses = Items("Glasses", player, 2);
-        Character.Sweaters = Items("Sweater", player, 2);
-        Character.Pants = Items("Pants", player, 2);
-        Character.Shoes = Items("Shoes", player, 2);
-        Character.Hats = Items("Hat", player, 2);
-        Character.Skins = Items("Skin", player, 2);
+        Dress(Character);
 
         Rig.Player = player;
         Rig.Character = player;
@@ -435,10 +429,7 @@ public partial class MainScene
         string[] corners = { "FL", "FR", "RL", "RR" };
         for (int i = 0; i < 4; i++)
         {
-            WheelCollider wheel = Obj("Wheel" + corners[i], root, i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.3f : -1.3f).AddComponent<WheelCollider>();
-            wheel.radius = 0.35f;
-            wheel.suspensionDistance = 0.2f;
-            car.Colliders[i] = wheel;
+            car.Colliders[i] = Wheel("Wheel" + corners[i], root, i % 2 == 0 ? -0.8f : 0.8f, i < 2 ? 1.3f : -1.3f);
             car.Meshes[i] = Obj("WheelMesh" + corners[i], root).transform;
         }
         car.TurningColliders = new[] { car.Colliders[0], car.Colliders[1] };

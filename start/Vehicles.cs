@@ -97,10 +97,7 @@ public partial class MainScene
         float[,] spots = { { 0, 2 }, { -1.5f, -1 }, { 1.5f, -1 } };
         for (int i = 0; i < 3; i++)
         {
-            WheelCollider wheel = Obj("PlaneWheel" + i, root, spots[i, 0], -0.3f, spots[i, 1]).AddComponent<WheelCollider>();
-            wheel.radius = 0.35f;
-            wheel.suspensionDistance = 0.2f;
-            plane.WheelColliders[i] = wheel;
+            plane.WheelColliders[i] = Wheel("PlaneWheel" + i, root, spots[i, 0], spots[i, 1]);
             plane.WheelMeshes[i] = Obj("PlaneWheelMesh" + i, root).transform;
         }
         plane.TurningColliders = new[] { plane.WheelColliders[0] };
@@ -187,10 +184,7 @@ public partial class MainScene
         bot.WheelMeshes = new Transform[4];
         for (int i = 0; i < 4; i++)
         {
-            WheelCollider wheel = Obj(name + "Wheel" + i, root, i % 2 == 0 ? -0.8f : 0.8f, -0.3f, i < 2 ? 1.3f : -1.3f).AddComponent<WheelCollider>();
-            wheel.radius = 0.35f;
-            wheel.suspensionDistance = 0.2f;
-            bot.WheelColliders[i] = wheel;
+            bot.WheelColliders[i] = Wheel(name + "Wheel" + i, root, i % 2 == 0 ? -0.8f : 0.8f, i < 2 ? 1.3f : -1.3f);
             bot.WheelMeshes[i] = Obj(name + "WheelMesh" + i, root).transform;
         }
         bot.SteeringWheel = new[] { Obj(name + "SteeringWheel", root, -0.4f, 0.8f, 0.5f) };
@@ -210,13 +204,28 @@ public partial class MainScene
         driver.AddComponent<Animator>();
         CharacterManager outfit = driver.AddComponent<CharacterManager>();
         outfit.RandomStyle = true;
-        outfit.Faces = Items("Face", driver, 2);
-        outfit.Glasses = Items("Glasses", driver, 2);
-        outfit.Sweaters = Items("Sweater", driver, 2);
-        outfit.Pants = Items("Pants", driver, 2);
-        outfit.Shoes = Items("Shoes", driver, 2);
-        outfit.Hats = Items("Hat", driver, 2);
-        outfit.Skins = Items("Skin", driver, 2);
+        Dress(outfit);
         return driver;
+    }
+
+    // Two items of each kind of clothing, as children of the character.
+    static void Dress(CharacterManager outfit)
+    {
+        GameObject body = outfit.gameObject;
+        outfit.Faces = Items("Face", body, 2);
+        outfit.Glasses = Items("Glasses", body, 2);
+        outfit.Sweaters = Items("Sweater", body, 2);
+        outfit.Pants = Items("Pants", body, 2);
+        outfit.Shoes = Items("Shoes", body, 2);
+        outfit.Hats = Items("Hat", body, 2);
+        outfit.Skins = Items("Skin", body, 2);
+    }
+
+    static WheelCollider Wheel(string name, GameObject root, float x, float z)
+    {
+        WheelCollider wheel = Obj(name, root, x, -0.3f, z).AddComponent<WheelCollider>();
+        wheel.radius = 0.35f;
+        wheel.suspensionDistance = 0.2f;
+        return wheel;
     }
 }

@@ -312,6 +312,11 @@ public class AircraftAndBoatTests : GameTest
         Engine.RunSeconds(2);
         Assert.Equal(0, plane.Fuel);
         Assert.False(plane.CanControl);
+        Input.SetAxis("Accelerate", 0);
+        plane.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        plane.transform.position = main.GasStation.transform.position;
+        Engine.RunSeconds(2);
+        Assert.True(plane.Fuel > 0);
         Press(KeyCode.F);
         Engine.Frame();
         Assert.False(engine.enabled);
