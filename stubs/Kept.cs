@@ -72,7 +72,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] materials = { new Material() };
-        public Material material { get { return materials[0]; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -239,8 +238,6 @@ namespace UnityEngine
             float v;
             return Values.TryGetValue(key, out string s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : 0;
         }
-
-        public static string GetString(string key) { return Values.TryGetValue(key, out string s) ? s : ""; }
 
         public static void DeleteAll()
         {

@@ -98,14 +98,11 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
-        public Collider collider;
     }
 
     public static class Physics
@@ -152,7 +149,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { distance = t, point = origin + d * t, collider = c };
+                    hitInfo = new RaycastHit { distance = t };
                 }
             }
             return best < float.MaxValue;
@@ -285,7 +282,7 @@ namespace UnityEngine
 
         static void SendTo(Collider self, Collider other, bool trigger, string phase)
         {
-            object arg = trigger ? (object)other : new Collision { gameObject = other.gameObject, collider = other };
+            object arg = trigger ? (object)other : new Collision { gameObject = other.gameObject };
             string name = (trigger ? "OnTrigger" : "OnCollision") + phase;
             Engine.Send(self.gameObject, name, arg);
             Rigidbody body = self.Body;

@@ -104,7 +104,6 @@ namespace UnityEngine.UI
 
         public List<OptionData> options = new List<OptionData>();
         public int value;
-        public string ShownText = "";
         public UnityEngine.Events.UnityEvent<int> onValueChanged = new UnityEngine.Events.UnityEvent<int>();
 
         public void ClearOptions() { options.Clear(); }
@@ -114,7 +113,8 @@ namespace UnityEngine.UI
             foreach (string s in list) options.Add(new OptionData { text = s });
         }
 
-        public void RefreshShownValue() { ShownText = value < options.Count ? options[value].text : ""; }
+        // The shown caption is drawn by the engine; nothing to keep here.
+        public void RefreshShownValue() { }
     }
 }
 
