@@ -53,8 +53,8 @@ public partial class MainScene
         BuildUserInterface(terrain);
         BuildNotebook();
         Car = BuildCar("Car", 0, 8, 3000);
-        Vehicle pickup = BuildCar("Pickup", 30, 8, 3500);
-        ShopVehicles.Add(pickup);
+        Pickup = BuildCar("Pickup", 30, 8, 3500);
+        ShopVehicles.Add(Pickup);
         BuildVehicles();
         BuildRaces();
         BuildInteractions();

@@ -13,7 +13,6 @@ public partial class MainScene
 
     void BuildVehicles()
     {
-        Pickup = ShopVehicles[0];
         BodyBox(Car.gameObject);
         BodyBox(Pickup.gameObject);
 
