@@ -10,7 +10,7 @@ public class StartTests : GameTest
         LoadingScreen loading = Scenes.BuildLoadingScreen();
         Engine.Frame();
         Assert.Contains(loading.HintText.text, loading.Hints);
-        Assert.Equal(1, System.Array.FindAll(loading.BackgroundImages, image => image.GetComponent<Animator>().State == "BackgroundImageFadeIn").Length);
+        Assert.Single(System.Array.FindAll(loading.BackgroundImages, image => image.GetComponent<Animator>().State == "BackgroundImageFadeIn"));
         Engine.Run(3);
         Assert.InRange(loading.LoadingSlider.value, 0.1f, 0.9f);
         Engine.Run(10);
