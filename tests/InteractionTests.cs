@@ -318,7 +318,6 @@ public class TownTests : GameTest
         Assert.True(Completed("Retro Gamer"));
         Assert.False(main.Player.enabled);
         Engine.Frame();
-        string state = game.CurrentLauncherState;
         Engine.Frame();
         Assert.NotEqual(0, game.Launcher.GetComponent<Rigidbody>().velocity.z);
         game.Go();
