@@ -216,6 +216,7 @@ public partial class MainScene
         Settings.TextureQualitySlider = Sld("TextureQualitySlider", menu, 0, 3);
         Settings.WaterQualitySlider = Sld("WaterQualitySlider", menu);
         Settings.VolumeSlider = Sld("VolumeSlider", menu);
+        Settings.VolumeSlider.value = 1;
         Settings.LookSensivitySlider = Sld("LookSensivitySlider", menu, 0.1f, 3);
         Settings.SliderValues = new[] { 0, 0.2f, 0.4f, 0.6f, 0.8f, 1 };
 

@@ -92,7 +92,7 @@ public static class Program
         return false;
     }
 
-    // A slider, toggle or dropdown changed by the player, which sends its value-changed event.
+    // A slider, toggle or dropdown changed by the player; the control sends its value-changed event.
     static bool Set(string[] words)
     {
         GameObject target = words.Length == 3 ? GameObject.Find(words[1]) : null;
@@ -101,21 +101,9 @@ public static class Program
         Slider slider = target.GetComponent<Slider>();
         Toggle toggle = target.GetComponent<Toggle>();
         Dropdown dropdown = target.GetComponent<Dropdown>();
-        if (slider)
-        {
-            slider.value = number;
-            slider.onValueChanged.Invoke(slider.value);
-        }
-        else if (toggle)
-        {
-            toggle.isOn = number != 0;
-            toggle.onValueChanged.Invoke(toggle.isOn);
-        }
-        else if (dropdown)
-        {
-            dropdown.value = (int)number;
-            dropdown.onValueChanged.Invoke(dropdown.value);
-        }
+        if (slider) slider.value = number;
+        else if (toggle) toggle.isOn = number != 0;
+        else if (dropdown) dropdown.value = (int)number;
         else return false;
         Engine.Frame();
         return true;
@@ -171,7 +159,7 @@ public static class Program
         }
         else
         {
-            now = "[player] at " + main.Player.transform.position;
+            now = "[player] at " + main.Player.transform.position + ", view " + main.Rig.transform.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture) + " degrees";
         }
         if (now != status) Console.WriteLine(now);
         status = now;

@@ -1,4 +1,4 @@
-// Stand-in for the engine's keyboard, mouse and joystick input and the cursor; the host presses keys and holds axes.
+// Stand-in for the engine's keyboard, mouse and joystick input and the cursor, and for the cross-platform input package (CrossPlatformInputManager); the host presses keys and holds axes.
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -27,8 +27,7 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying;
-        public bool Play() { isPlaying = true; return true; }
+        public void Play() { }
     }
 
     public class AudioSource : Behaviour
@@ -68,17 +67,15 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class Renderer : Component
+    public class MeshRenderer : Component
     {
         public bool enabled = true;
         public Material[] materials = { new Material() };
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class Sprite { }
 
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Component
     {
         public bool flipX;
     }
@@ -86,7 +83,6 @@ namespace UnityEngine
     public class Mesh
     {
         Vector3[] verts = new Vector3[0];
-        public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
 
@@ -98,7 +94,8 @@ namespace UnityEngine
         }
 
         public void SetVertices(List<Vector3> list) { verts = list.ToArray(); }
-        public void SetNormals(List<Vector3> list) { normals = list.ToArray(); }
+        // Normals only shade the mesh, and nothing is drawn here.
+        public void SetNormals(List<Vector3> list) { }
         public void SetUVs(int channel, List<Vector2> list) { uv = list.ToArray(); }
         public void SetTriangles(List<int> list, int submesh) { triangles = list.ToArray(); }
     }

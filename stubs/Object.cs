@@ -122,7 +122,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public readonly Transform transform;
 
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -180,7 +179,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
 
         public override string name
         {
@@ -198,11 +196,7 @@ namespace UnityEngine
         public bool enabled = true;
     }
 
-    public class YieldInstruction { }
-
-    public class Coroutine : YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float Seconds;
 
@@ -222,11 +216,7 @@ namespace UnityEngine
         }
 
         // Runs to the first yield at once.
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            Engine.StartCoroutine(this, routine);
-            return new Coroutine();
-        }
+        public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
 
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }

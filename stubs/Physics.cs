@@ -56,23 +56,14 @@ namespace UnityEngine
         }
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 size = Vector3.one;
-        internal override Vector3 HalfSize { get { return size / 2; } }
-    }
+    public class BoxCollider : Collider { }
 
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        internal override Vector3 HalfSize { get { return new Vector3(radius, radius, radius); } }
-    }
+    public class SphereCollider : Collider { }
 
     public class CapsuleCollider : Collider
     {
         public float radius = 0.5f;
-        public float height = 2;
-        internal override Vector3 HalfSize { get { return new Vector3(radius, height / 2, radius); } }
+        internal override Vector3 HalfSize { get { return new Vector3(radius, 1, radius); } }
     }
 
     // Not part of overlaps or rays: it pushes its vehicle's body.

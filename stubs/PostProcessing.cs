@@ -1,13 +1,12 @@
 // Stand-in for the post-processing stack: a behaviour holding a profile whose model fields the scripts swap; nothing is rendered.
 namespace UnityEngine.PostProcessing
 {
-    public class PostProcessingModel { }
-    public class DepthOfFieldModel : PostProcessingModel { }
-    public class AntialiasingModel : PostProcessingModel { }
-    public class AmbientOcclusionModel : PostProcessingModel { }
-    public class BloomModel : PostProcessingModel { }
-    public class MotionBlurModel : PostProcessingModel { }
-    public class ScreenSpaceReflectionModel : PostProcessingModel { }
+    public class DepthOfFieldModel { }
+    public class AntialiasingModel { }
+    public class AmbientOcclusionModel { }
+    public class BloomModel { }
+    public class MotionBlurModel { }
+    public class ScreenSpaceReflectionModel { }
 
     public class PostProcessingProfile
     {

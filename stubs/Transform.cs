@@ -13,11 +13,7 @@ namespace UnityEngine
         Transform parentTransform;
         readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {

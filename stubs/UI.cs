@@ -1,4 +1,4 @@
-// Stand-in for the engine's UI controls, event system and UnityEvent: values kept, Return clicks the selected button.
+// Stand-in for the engine's UI controls, event system and UnityEvent: values kept, a changed value sends onValueChanged, Return clicks the selected button.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -64,8 +64,19 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        bool current;
         public UnityEngine.Events.UnityEvent<bool> onValueChanged = new UnityEngine.Events.UnityEvent<bool>();
+
+        public bool isOn
+        {
+            get { return current; }
+            set
+            {
+                if (current == value) return;
+                current = value;
+                onValueChanged.Invoke(current);
+            }
+        }
     }
 
     public class InputField : Selectable
@@ -73,7 +84,7 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    // Clamped to its bounds.
+    // Clamped to its bounds; a changed value sends onValueChanged.
     public class Slider : Selectable
     {
         public float minValue;
@@ -85,12 +96,17 @@ namespace UnityEngine.UI
         public float value
         {
             get { return current; }
-            set { current = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+            set
+            {
+                float clamped = value < minValue ? minValue : value > maxValue ? maxValue : value;
+                if (current == clamped) return;
+                current = clamped;
+                onValueChanged.Invoke(current);
+            }
         }
 
         public float normalizedValue
         {
-            get { return maxValue == minValue ? 0 : (current - minValue) / (maxValue - minValue); }
             set { this.value = minValue + (maxValue - minValue) * value; }
         }
     }
@@ -99,18 +115,28 @@ namespace UnityEngine.UI
     {
         public class OptionData
         {
-            public string text;
         }
 
         public List<OptionData> options = new List<OptionData>();
-        public int value;
+        int current;
         public UnityEngine.Events.UnityEvent<int> onValueChanged = new UnityEngine.Events.UnityEvent<int>();
+
+        public int value
+        {
+            get { return current; }
+            set
+            {
+                if (current == value) return;
+                current = value;
+                onValueChanged.Invoke(current);
+            }
+        }
 
         public void ClearOptions() { options.Clear(); }
 
         public void AddOptions(List<string> list)
         {
-            foreach (string s in list) options.Add(new OptionData { text = s });
+            foreach (string s in list) options.Add(new OptionData());
         }
 
         // The shown caption is drawn by the engine; nothing to keep here.

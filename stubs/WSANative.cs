@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 namespace CI.WSANative.IAPStore
 {
-    public class WSAProduct
-    {
-        public string Id;
-    }
+    public class WSAProduct { }
 
     public enum WSAPurchaseResultStatus { Succeeded, AlreadyPurchased, NotFulfilled, NotPurchased }
 
@@ -30,7 +27,7 @@ namespace CI.WSANative.IAPStore
         public static void ReloadSimulator()
         {
             listing = new List<WSAProduct>();
-            if (testMode) listing.Add(new WSAProduct { Id = "SimulatorProduct" });
+            if (testMode) listing.Add(new WSAProduct());
         }
 
         public static void GetProductListings(Action<List<WSAProduct>> response) { response(new List<WSAProduct>(listing)); }

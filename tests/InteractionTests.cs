@@ -202,7 +202,7 @@ public class TownTests : GameTest
         Assert.Equal(50, main.UserInterface.Cash);
         shop.DefaultColor();
         Assert.Equal(main.Car.DefaultColor, main.Car.Chassis.GetComponent<MeshRenderer>().materials[0].color);
-        shop.SuspensionSlider.GetComponent<Slider>().onValueChanged.Invoke(0.5f);
+        shop.SuspensionSlider.GetComponent<Slider>().value = 0.5f;
         Assert.Equal(0.35f, main.Car.GetComponent<Car>().Colliders[0].suspensionDistance, 3);
         shop.Deactivate();
         Assert.False(shop.CustomInterface.activeSelf);

@@ -39,7 +39,7 @@ public class UserInterfaceTests : GameTest
         Assert.True(main.Hints.enabled);
         Assert.True(main.PCGameUI.activeSelf);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
-        main.UserInterface.UIToggle.onValueChanged.Invoke(false);
+        main.UserInterface.UIToggle.isOn = false;
         Assert.False(main.PCGameUI.activeSelf);
     }
 
@@ -304,15 +304,17 @@ public class SettingsTests : GameTest
         SettingsMenu s = main.Settings;
         Assert.Equal(3, s.ResolutionsDropdown.options.Count);
         Assert.Equal(2, s.ResolutionsDropdown.value);
-        s.GraphicsDropdown.onValueChanged.Invoke(5);
+        s.GraphicsDropdown.value = 5;
         Assert.Equal(5, QualitySettings.GetQualityLevel());
         Assert.Equal(5, s.AntialiasingSlider.value);
+        Assert.Same(s.AntiAliasing5, s.PostProcessingBehaviour.profile.antialiasing);
         Assert.Equal(2000, s.TreeDistanceSlider.value);
-        s.ResolutionsDropdown.onValueChanged.Invoke(0);
+        Assert.Equal(2000, s.Terrains[0].treeDistance);
+        s.ResolutionsDropdown.value = 0;
         Assert.Equal(1280, Screen.currentResolution.width);
-        s.FullScreenToggle.onValueChanged.Invoke(false);
+        s.FullScreenToggle.isOn = false;
         Assert.False(Screen.fullScreen);
-        s.VsyncToggle.onValueChanged.Invoke(false);
+        s.VsyncToggle.isOn = false;
         Assert.Equal(0, QualitySettings.vSyncCount);
         s.UpdateSettingsMenu();
         Assert.Equal(0, s.ResolutionsDropdown.value);
@@ -325,8 +327,8 @@ public class SettingsTests : GameTest
         MainScene main = Started();
         Assert.Equal(1, PlayerPrefs.GetFloat("LookSensivity"));
         Assert.Equal(1, main.Rig.LookSensivity);
-        main.Settings.VolumeSlider.onValueChanged.Invoke(0.3f);
-        main.Settings.LookSensivitySlider.onValueChanged.Invoke(2);
+        main.Settings.VolumeSlider.value = 0.3f;
+        main.Settings.LookSensivitySlider.value = 2;
         Assert.Equal(0.3f, AudioListener.volume);
         Engine.Reset();
         PlayerPrefs.Reload();
@@ -334,6 +336,12 @@ public class SettingsTests : GameTest
         Assert.Equal(0.3f, main.Settings.VolumeSlider.value);
         Assert.Equal(0.3f, AudioListener.volume);
         Assert.Equal(2, main.Settings.LookSensivitySlider.value);
+        Press(KeyCode.Return);
+        float yaw = main.Rig.transform.eulerAngles.y;
+        Input.SetAxis("Mouse X", 0.3f);
+        Engine.Frame();
+        Input.SetAxis("Mouse X", 0);
+        Assert.Equal(yaw + 0.3f * main.Rig.MouseSensivity.x * 2 * Time.deltaTime, main.Rig.transform.eulerAngles.y, 2);
     }
 
     [Fact]

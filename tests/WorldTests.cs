@@ -164,9 +164,20 @@ public class WorldTests : GameTest
     {
         MainScene main = Main();
         Engine.RunSeconds(7);
-        int lit = 0;
-        foreach (GameObject light in main.Semaphore.Lights) lit += light.activeSelf ? 1 : 0;
-        Assert.Equal(1, lit);
+        GameObject first = LitLight(main.Semaphore);
+        GameObject next = first;
+        for (int i = 0; i < 20 && next == first; i++)
+        {
+            Engine.RunSeconds(main.Semaphore.Interval + 1);
+            next = LitLight(main.Semaphore);
+        }
+        Assert.NotSame(first, next);
+    }
+
+    // The one light that is on; fails when none or several are.
+    static GameObject LitLight(Semaphore semaphore)
+    {
+        return Assert.Single(semaphore.Lights, light => light.activeSelf);
     }
 
     [Fact]
@@ -238,8 +249,8 @@ public class WorldTests : GameTest
     {
         MainScene main = Started();
         main.CameraCenter.transform.eulerAngles = new Vector3(0, 30, 0);
-        main.MiniMap.LateUpdate();
+        Engine.Frame();
         Assert.Equal(new Vector3(main.CameraCenter.transform.position.x, 160, main.CameraCenter.transform.position.z), main.MiniMap.transform.position);
-        Assert.Equal(new Vector3(90, 30, 0), main.MiniMap.transform.eulerAngles);
+        Assert.Equal(new Vector3(90, main.CameraCenter.transform.eulerAngles.y, 0), main.MiniMap.transform.eulerAngles);
     }
 }
