@@ -65,9 +65,13 @@ public partial class MainScene
         }
         PCUI.TotalGears = Gears.Length;
 
-        GarageDoor = Spot("GarageDoor", 10, 7, -25, 4).AddComponent<GarageDoor>();
+        // Across the course of the race against the bots. Its trigger reaches down to the road and
+        // along it, so the door stays open while a car or the player is under it.
+        GameObject garageDoor = Obj("GarageDoor", null, -60, 7, 90);
+        Box<BoxCollider>(garageDoor, 20, 10, 30, true);
+        GarageDoor = garageDoor.AddComponent<GarageDoor>();
         GarageDoor.ClosedPosition = GarageDoor.transform.position;
-        GarageDoor.OpenedPosition = GarageDoor.transform.position + new Vector3(0, 4, 0);
+        GarageDoor.OpenedPosition = GarageDoor.transform.position + new Vector3(0, 3, 0);
         BuildFerry();
     }
 
@@ -130,14 +134,17 @@ public partial class MainScene
     void BuildMinigame()
     {
         Minigame game = Minigame = Spot("Minigame", 60, 6, 60).AddComponent<Minigame>();
+        // Turned a quarter, so the launcher's run along world z is its local -x: the machine's
+        // checks turn it at local x -1 (LauncherMaxPos) and 1 (LauncherMinPos).
+        game.transform.eulerAngles = new Vector3(0, 90, 0);
         game.CameraPosition = Obj("MinigameCamera", game.gameObject, 0, 1, -1.5f).transform;
         game.CameraSpeed = 2;
         game.CameraManagement = Rig;
         game.Launcher = Obj("Launcher", game.gameObject, 0, 0.5f, 0.5f).transform;
         game.Launcher.gameObject.AddComponent<Rigidbody>();
-        game.LauncherSpeed = 0.5f;
-        game.LauncherMinPos = -1;
-        game.LauncherMaxPos = 1;
+        game.LauncherSpeed = 0.4f;
+        game.LauncherMinPos = 1;
+        game.LauncherMaxPos = -1;
         game.UserInterface = UserInterface;
         GameObject ball = Obj("MinigameBall", null, 60, 7, 64);
         Box<SphereCollider>(ball, 0.2f, 0.2f, 0.2f);
@@ -159,19 +166,21 @@ public partial class MainScene
         game.RotatingObjects = new[] { wheel };
     }
 
-    // Docks east of the island; dock 0 is where the ferry waits at first.
+    // Docks on the island's east shore (x = 200) and on the far shore across the sea; dock 0 is
+    // where the ferry waits at first. The ferry's deck is level with the shores.
     void BuildFerry()
     {
-        GameObject ferry = Obj("Ferry", null, 215, 1.5f, 100);
+        Box<BoxCollider>(Obj("FarShore", null, 360, 0, 100), 100, 10, 100);
+        GameObject ferry = Obj("Ferry", null, 204, 2.5f, 100);
         ferry.transform.eulerAngles = new Vector3(0, 90, 0);
-        Box<BoxCollider>(ferry, 6, 2, 6);
+        Box<BoxCollider>(ferry, 6, 5, 6);
         Rigidbody body = ferry.AddComponent<Rigidbody>();
         body.mass = 10000;
         body.drag = 1;
         Ferry = ferry.AddComponent<Ferry>();
         Ferry.Price = 500;
-        Ferry.Point0 = Spot("Dock0", 210, 1.5f, 100, 4).transform;
-        Ferry.Point1 = Spot("Dock1", 300, 1.5f, 100, 4).transform;
+        Ferry.Point0 = Spot("Dock0", 206, 2.5f, 100, 4).transform;
+        Ferry.Point1 = Spot("Dock1", 304, 2.5f, 100, 4).transform;
         Ferry.Point0Pointer = Obj("Dock0Pointer").transform;
         Ferry.Point0PointerChild = Obj("Dock0PointerChild", Ferry.Point0Pointer.gameObject).transform;
         Ferry.Point0PointerChild.localEulerAngles = new Vector3(0, 180, 0);
@@ -186,7 +195,7 @@ public partial class MainScene
         FerryCallers = new FerryCaller[2];
         for (int i = 0; i < 2; i++)
         {
-            FerryCallers[i] = Spot("FerryCaller" + i, i == 0 ? 205 : 305, 2, 106).AddComponent<FerryCaller>();
+            FerryCallers[i] = Spot("FerryCaller" + i, i == 0 ? 197 : 313, 5.5f, 106).AddComponent<FerryCaller>();
             FerryCallers[i].Ferry = Ferry;
             FerryCallers[i].TargetID = i;
         }

@@ -31,6 +31,11 @@ public partial class MainScene
         ProgressDisplay.VehiclesText = Label("VehiclesProgress", ProgressDisplay.gameObject);
         ProgressDisplay.RacesText = Label("RacesProgress", ProgressDisplay.gameObject);
         Btn("Settings", PauseMenu, () => UserInterface.OpenMenu(SettingsScreen));
+        Btn("BackToGarage", PauseMenu, () => Rig.BackToGarage());
+        Btn("BackToMainMenu", PauseMenu, () => UserInterface.LoadScene("LoadingScreen"));
+        Btn("Quit", PauseMenu, () => UserInterface.ExitGame());
+        Btn("ResetProgress", SettingsScreen, () => UserInterface.ResetProgress());
+        UserInterface.ResumeButton.GetComponent<Button>().onClick.AddListener(UserInterface.HideCursor);
 
         Keyboard = PCUI.gameObject.AddComponent<RGBKeyboard>();
         Keyboard.Keyboard = Obj("Keyboard", PCUI.gameObject).AddComponent<Image>();

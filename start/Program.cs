@@ -32,7 +32,7 @@ public static class Program
             Console.WriteLine("> " + line);
             if (!Step(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
             {
-                Console.WriteLine("? press KEY.. | hold KEY | release KEY | axis VALUE NAME | click BUTTON | set CONTROL VALUE | type TEXT | frames N | seconds S | quit");
+                Console.WriteLine("? press KEY.. | hold KEY | release KEY | axis VALUE NAME | click BUTTON | set CONTROL VALUE | type TEXT | frames N | seconds S | show OBJECT | quit");
             }
             Show();
         }
@@ -84,6 +84,17 @@ public static class Program
             case "seconds":
                 if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return false;
                 Engine.RunSeconds(number);
+                return true;
+            case "show":
+                GameObject found = GameObject.Find(rest);
+                if (!found) return false;
+                string children = "";
+                for (int i = 0; i < found.transform.childCount; i++)
+                {
+                    GameObject child = found.transform.GetChild(i).gameObject;
+                    if (child.activeSelf) children += " " + child.name;
+                }
+                Console.WriteLine("[" + found.name + "] at " + found.transform.position + (children == "" ? "" : ", showing" + children));
                 return true;
             case "quit":
                 Application.Quit();

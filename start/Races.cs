@@ -74,6 +74,8 @@ public partial class MainScene
         {
             Bot bot = BuildBot("Race" + id + "Bot" + i, x - 3 + 6 * i, z + 5);
             bot.RaceToFollow = new[] { race };
+            // The second opponent's driver keeps the hat it was given.
+            bot.CanUseHat = i != 1;
             race.Oponents[i] = bot.gameObject;
         }
         return race;

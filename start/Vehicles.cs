@@ -110,10 +110,12 @@ public partial class MainScene
         return vehicle;
     }
 
-    // The sea lies east of the island, its surface at height 1.5.
+    // The sea lies east of the island (whose shore is at x = 200), its surface at height 1.5. The
+    // boat is moored at the shore, and its capsule reaches up to it so a player there can board.
     Vehicle BuildBoat()
     {
-        GameObject root = VehicleRoot("Boat", 250, 1.5f, 0, 500);
+        GameObject root = VehicleRoot("Boat", 202, 1.5f, 0, 500);
+        root.GetComponent<CapsuleCollider>().height = 8;
         Vehicle vehicle = AddVehicle(root, 5000);
         vehicle.IsABoat = true;
         root.AddComponent<FloatingPhysics>();
@@ -170,8 +172,9 @@ public partial class MainScene
         root.AddComponent<Rigidbody>().mass = 500;
         BodyBox(root);
         Bot bot = root.AddComponent<Bot>();
-        bot.MinSpeed = 60;
-        bot.MaxSpeed = 90;
+        // Motor torque: slower than the player's car at full throttle, faster than one that waits.
+        bot.MinSpeed = 40;
+        bot.MaxSpeed = 50;
         bot.SteerAngle = 30;
         bot.LeftSensor = Obj("LeftSensor", root, -0.8f, 0.3f, 1.5f).transform;
         bot.LeftSensor.localEulerAngles = new Vector3(0, -30, 0);

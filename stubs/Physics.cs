@@ -63,7 +63,8 @@ namespace UnityEngine
     public class CapsuleCollider : Collider
     {
         public float radius = 0.5f;
-        internal override Vector3 HalfSize { get { return new Vector3(radius, 1, radius); } }
+        public float height = 2;
+        internal override Vector3 HalfSize { get { return new Vector3(radius, height / 2, radius); } }
     }
 
     // Not part of overlaps or rays: it pushes its vehicle's body.

@@ -52,6 +52,25 @@ public abstract class GameTest : IDisposable
         Assert.True(condition());
     }
 
+    protected static void Click(string button)
+    {
+        GameObject.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Engine.Frame();
+    }
+
+    // From the spot, the player turns the view to the heading with the mouse and walks ahead
+    // until the condition holds.
+    protected static void Walk(MainScene main, Vector3 from, float heading, Func<bool> condition)
+    {
+        main.Player.transform.position = from;
+        Input.SetAxis("Mouse X", (heading - main.Rig.transform.eulerAngles.y) / main.Rig.MouseSensivity.x);
+        Engine.Frame();
+        Input.SetAxis("Mouse X", 0);
+        Input.SetAxis("Vertical", 1);
+        RunUntil(condition);
+        Input.SetAxis("Vertical", 0);
+    }
+
     protected static void Own(params string[] names)
     {
         foreach (string name in names) PlayerPrefs.SetInt(name + "Bought", 1);

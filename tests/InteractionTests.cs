@@ -41,7 +41,8 @@ public class CameraRigTests : GameTest
         Input.SetAxis("Mouse X", 0);
         Engine.RunSeconds(4);
         Assert.Equal(main.Car.transform.eulerAngles.y, rig.transform.eulerAngles.y, 1);
-        rig.BackToGarage();
+        Press(KeyCode.Escape);
+        Click("BackToGarage");
         Assert.False(main.Car.Active);
         Assert.Empty(rig.ActualVehicle);
         Assert.Equal(main.Player.StartPosition, main.Player.transform.position);
@@ -113,8 +114,6 @@ public class CameraRigTests : GameTest
         Press(KeyCode.E);
         Assert.True(main.Closet.Active);
         main.Closet.Deactivate();
-        Near(main.Ferry.gameObject);
-        Assert.Equal("(E) Use Ferry ($500)", main.Rig.InteractionText.text);
         Near(main.Minigame.gameObject);
         Assert.Equal("(E) Play Minigame", prompt.text);
         Assert.False(prompt.gameObject.activeSelf);
@@ -131,24 +130,20 @@ public class CameraRigTests : GameTest
     }
 
     [Fact]
-    public void TouchCollectsGearsCallsTheFerryAndOpensGarageDoorsThenListsClear()
+    public void TouchCollectsGearsAndCallsTheFerryThenListsClear()
     {
         MainScene main = Started();
         Near(main.Gears[0].gameObject);
         Assert.Equal(1, PlayerPrefs.GetInt("Gear Gear0 Collected"));
         Assert.True(main.Gears[0].GetComponent<AudioSource>().isPlaying);
-        Near(main.FerryCallers[1].gameObject);
-        Assert.True(main.Ferry.Moving);
+        Walk(main, new Vector3(320, 5, 106), 270, () => main.Ferry.Moving);
         Assert.Equal(1, main.Ferry.CurrentTarget);
         Assert.Equal(4000, main.UserInterface.Cash);
-        Near(main.GarageDoor.gameObject);
-        Assert.True(main.GarageDoor.Opened);
         Near(main.Door.gameObject);
         Assert.Single(main.Rig.NearbyDoor);
         main.Player.transform.position = Vector3.zero;
         Engine.Frame();
         Engine.Frame();
-        Assert.False(main.GarageDoor.Opened);
         Assert.Empty(main.Rig.NearbyDoor);
         Assert.False(main.Rig.OnScreenInteraction.gameObject.activeSelf);
     }
@@ -255,12 +250,18 @@ public class TownTests : GameTest
         Engine.Frame();
         Assert.True(ferry.Ramp0.GetComponent<Animator>().GetBool("Opened"));
         main.UserInterface.RemoveCash(3600);
-        ferry.SwitchTarget();
+        Walk(main, new Vector3(190, 5, 100), 90, () => main.Rig.InteractionText.text == "(E) Use Ferry ($500)");
+        Press(KeyCode.E);
         Assert.False(ferry.Moving);
         main.UserInterface.AddCash(600);
-        ferry.SwitchTarget();
+        Input.SetAxis("Vertical", 1);
+        Engine.Frame();
+        Input.SetAxis("Vertical", 0);
+        Assert.True(main.Player.transform.position.x > 201);
+        Press(KeyCode.E);
         Assert.True(ferry.Moving);
         Assert.Equal(500, main.UserInterface.Cash);
+        Assert.Same(ferry.gameObject, Assert.Single(main.Player.Ferry));
         Assert.True(Completed("Traveller"));
         Engine.Frame();
         Assert.False(ferry.Ramp0.GetComponent<Animator>().GetBool("Opened"));
@@ -270,8 +271,8 @@ public class TownTests : GameTest
         Assert.True(ferry.Ramp1.GetComponent<Animator>().GetBool("Opened"));
         main.FerryCallers[1].Call();
         Assert.False(ferry.Moving);
-        main.FerryCallers[0].Call();
-        Assert.True(ferry.Moving);
+        Walk(main, new Vector3(190, 5, 106), 90, () => ferry.Moving);
+        Assert.Equal(0, ferry.CurrentTarget);
         Engine.RunSeconds(40);
         Assert.True(ferry.transform.position.x < 220);
     }
@@ -294,13 +295,14 @@ public class TownTests : GameTest
     }
 
     [Fact]
-    public void GarageDoorSlidesOpenAndClosed()
+    public void GarageDoorOpensForThePlayerStaysOpenWhileThereAndClosesAfter()
     {
         MainScene main = Started();
-        main.GarageDoor.Opened = true;
-        Engine.RunSeconds(5);
+        Walk(main, new Vector3(-60, 5, 60), 0, () => main.GarageDoor.Opened);
+        Engine.RunSeconds(4);
+        Assert.True(main.GarageDoor.Opened);
         Assert.Equal(main.GarageDoor.OpenedPosition, main.GarageDoor.transform.localPosition);
-        main.GarageDoor.Opened = false;
+        Walk(main, main.Player.transform.position, 180, () => !main.GarageDoor.Opened);
         Engine.RunSeconds(5);
         Assert.Equal(main.GarageDoor.ClosedPosition, main.GarageDoor.transform.localPosition);
     }
@@ -317,9 +319,15 @@ public class TownTests : GameTest
         Assert.True(game.Active);
         Assert.True(Completed("Retro Gamer"));
         Assert.False(main.Player.enabled);
-        Engine.Frame();
-        Engine.Frame();
-        Assert.NotEqual(0, game.Launcher.GetComponent<Rigidbody>().velocity.z);
+        float least = 0, most = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            Engine.Frame();
+            least = System.Math.Min(least, game.Launcher.localPosition.x);
+            most = System.Math.Max(most, game.Launcher.localPosition.x);
+        }
+        Assert.InRange(least, -1.4f, -1);
+        Assert.InRange(most, 1, 1.4f);
         game.Go();
         Assert.Equal(3900, main.UserInterface.Cash);
         Assert.False(game.GoButton.interactable);

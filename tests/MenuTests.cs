@@ -85,21 +85,26 @@ public class UserInterfaceTests : GameTest
     }
 
     [Fact]
-    public void SelectLoadSceneResetProgressHideCursorAndExit()
+    public void SelectAndThePauseAndSettingsButtonsHideTheCursorQuitResetAndLoadTheMainMenu()
     {
         MainScene main = Main();
         main.UserInterface.SelectButtonByName("Social");
         Assert.Equal("Social", main.EventSystem.currentSelectedGameObject.name);
         main.UserInterface.SelectButtonByName("Resume");
         Assert.Null(main.EventSystem.currentSelectedGameObject);
-        main.UserInterface.HideCursor();
+        Click("StartGame");
+        Press(KeyCode.Escape);
+        Assert.True(Cursor.visible);
+        Click("Resume");
         Assert.False(Cursor.visible);
-        main.UserInterface.ExitGame();
+        Press(KeyCode.Escape);
+        Click("Quit");
         Assert.True(Application.QuitRequested);
-        main.UserInterface.ResetProgress();
+        Click("Settings");
+        Click("ResetProgress");
         Assert.Equal(0, PlayerPrefs.GetInt("Cash"));
-        main.UserInterface.LoadScene("LoadingScreen");
-        Engine.Frame();
+        Click("CloseSettings");
+        Click("BackToMainMenu");
         Assert.Null(GameObject.Find("UserInterface"));
         Assert.NotNull(GameObject.Find("LoadingCanvas"));
     }

@@ -164,7 +164,32 @@ public class RaceTests : GameTest
         Bot bot = race.Oponents[0].GetComponent<Bot>();
         RunUntil(() => bot.CurrentCheckpoint == 1);
         Assert.Equal(bot.transform.position + new Vector3(0, 1, 0), race.OponentPointers[0].transform.position);
-        main.RaceManagement.CancelRace();
+        RunUntil(() => main.RaceFailed.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Race 1 Finished"));
+        Click("QuitRace");
         Assert.False(race.Oponents[0].activeSelf);
+    }
+
+    [Fact]
+    public void AtFullThrottleTheCarBeatsTheBots()
+    {
+        MainScene main = Started();
+        Input.SetAxis("Accelerate", 1);
+        Race race = AtRace(main, 1);
+        RunUntil(() => main.RaceComplete.activeSelf);
+        Assert.Equal(6500, main.UserInterface.Cash);
+        Assert.Equal(1, PlayerPrefs.GetInt("Race 1 Finished"));
+        Assert.False(race.Oponents[1].activeSelf);
+    }
+
+    [Fact]
+    public void BotsOpenTheGarageDoorOnTheirCourseAndItClosesBehindThem()
+    {
+        MainScene main = Started();
+        Race race = AtRace(main, 1);
+        RunUntil(() => main.GarageDoor.Opened);
+        Assert.Equal(main.GarageDoor.OpenedPosition, main.GarageDoor.transform.localPosition);
+        RunUntil(() => !main.GarageDoor.Opened);
+        Assert.Contains(race.Oponents, bot => bot.transform.position.z > main.GarageDoor.ClosedPosition.z + 15);
     }
 }

@@ -328,7 +328,9 @@ public class AircraftAndBoatTests : GameTest
         Own("Boat");
         MainScene main = Started();
         Rigidbody body = main.Boat.GetComponent<Rigidbody>();
-        Enter(main, main.Boat);
+        Walk(main, new Vector3(190, 5, -20), 90, () => main.Interaction.activeSelf && main.Rig.InteractionText.text == "(F)");
+        Press(KeyCode.F);
+        Assert.True(main.Boat.Active);
         Input.SetAxis("Accelerate", 1);
         Input.SetAxis("Horizontal", 1);
         Engine.RunSeconds(2);
@@ -416,15 +418,6 @@ public class TrafficTests : GameTest
         bot.transform.position = new Vector3(100, 5.6f, 300);
         Engine.Frame();
         Assert.True(bot.transform.position.z < 0);
-    }
-
-    [Fact]
-    public void BotOpensTheGarageDoorItReaches()
-    {
-        MainScene main = Main();
-        main.TrafficBot.transform.position = main.GarageDoor.transform.position;
-        Engine.Frame();
-        Assert.True(main.GarageDoor.Opened);
     }
 
     [Fact]

@@ -19,10 +19,11 @@ public class CharacterTests : GameTest
         Assert.Equal(1, outfit.CurrentFace);
         outfit.ChangeSkin("Sideways");
         Assert.Equal(0, outfit.CurrentSkin);
-        outfit.CanUseHat = false;
-        outfit.CurrentHat = 1;
-        for (int i = 0; i < 10; i++) outfit.Randomize();
-        Assert.Equal(1, outfit.CurrentHat);
+        CharacterManager noHat = main.Races[1].Oponents[1].GetComponent<Bot>().CharacterAnimator.GetComponent<CharacterManager>();
+        Assert.False(noHat.CanUseHat);
+        noHat.CurrentHat = 1;
+        for (int i = 0; i < 10; i++) noHat.Randomize();
+        Assert.Equal(1, noHat.CurrentHat);
         outfit.Save();
         Assert.Equal(outfit.CurrentFace, PlayerPrefs.GetInt("CharacterFace"));
         Assert.True(Completed("Looking Good!"));
