@@ -92,8 +92,7 @@ public class RaceTests : GameTest
         Assert.True(Completed("Racer"));
         Assert.True(Completed("Just On Time!"));
         Assert.False(main.Rig.CanMoveCamera);
-        GameObject.Find("Done").GetComponent<Button>().onClick.Invoke();
-        Engine.Frame();
+        Click("Done");
         Assert.False(main.RaceComplete.activeSelf);
         Assert.False(race.Clock.activeSelf);
         Assert.Empty(main.RaceManagement.RaceList);
