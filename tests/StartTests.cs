@@ -4,10 +4,13 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    [Fact]
-    public void LoadingScreenShowsAHintAndProgressThenTheMenuWithFirstCash()
+    [Theory]
+    [InlineData(3)]
+    [InlineData(1)]
+    public void LoadingScreenShowsAHintAndProgressThenTheMenuWithFirstCash(int images)
     {
         LoadingScreen loading = Scenes.BuildLoadingScreen();
+        System.Array.Resize(ref loading.BackgroundImages, images);
         Engine.Frame();
         Assert.Contains(loading.HintText.text, loading.Hints);
         Assert.Single(System.Array.FindAll(loading.BackgroundImages, image => image.GetComponent<Animator>().State == "BackgroundImageFadeIn"));

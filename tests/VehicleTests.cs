@@ -51,6 +51,17 @@ public class CarTests : GameTest
         Input.SetAxis("Accelerate", 1);
         Engine.Frame();
         Assert.Equal(car.ForwardTorque + main.BoostSlider.value, car.Colliders[0].motorTorque);
+        Engine.Frame();
+        Input.SetAxis("Accelerate", 0);
+        Input.SetAxis("Brake/Reverse", 1);
+        Engine.Frame();
+        Assert.Equal(0, car.Colliders[0].motorTorque);
+        Engine.RunSeconds(10);
+        Input.SetAxis("Brake/Reverse", 0);
+        Input.SetAxis("Accelerate", 1);
+        Engine.Frame();
+        Assert.Equal(0, car.Colliders[0].motorTorque);
+        Assert.Equal(car.BrakeForce + main.BoostSlider.value, car.Colliders[0].brakeTorque);
     }
 
     [Fact]
@@ -307,11 +318,14 @@ public class AircraftAndBoatTests : GameTest
         plane.transform.position = new Vector3(-60, 30, 8);
         Engine.Frame();
         Assert.False(plane.HeightWarning.activeSelf);
+        plane.transform.position = start;
+        plane.GetComponent<Rigidbody>().velocity = Vector3.zero;
         plane.Fuel = 0.5f;
         Input.SetAxis("Accelerate", 1);
         Engine.RunSeconds(2);
         Assert.Equal(0, plane.Fuel);
         Assert.False(plane.CanControl);
+        Assert.Equal(0, plane.WheelColliders[1].motorTorque);
         Input.SetAxis("Accelerate", 0);
         plane.GetComponent<Rigidbody>().velocity = Vector3.zero;
         plane.transform.position = main.GasStation.transform.position;

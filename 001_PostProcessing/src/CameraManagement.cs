@@ -31,6 +31,8 @@ public class CameraManagement : MonoBehaviour
     public List<GameObject> NearbyComputer = new List<GameObject>();
     public List<GameObject> NearbyMinigameMachine = new List<GameObject>();
     public List<GameObject> NearbySodaMachine = new List<GameObject>();
+    public List<GameObject> NearbyCustomShop = new List<GameObject>();
+    public List<GameObject> NearbyCloset = new List<GameObject>();
     public Vector2 MouseSensivity;
     public Vector2 JoystickSensivity;
     public Slider FuelSlider;
@@ -314,12 +316,15 @@ public class CameraManagement : MonoBehaviour
             if (transform.position.y < DrownLevel)
                 {
 
-                    // The RaceFailed check can be true with an empty RaceList, which would make
-                    // RaceList[0] throw; keep this in mind before relying on this branch.
+                    // The RaceFailed check can be true with an empty RaceList, so only a listed race
+                    // is failed here.
                     if ((GetComponent<RaceManagement>().RaceList.Count > 0)||(GameObject.Find("RaceFailed")))
                     {
 
-                        GetComponent<RaceManagement>().RaceList[0].RaceTime = -1;
+                        if (GetComponent<RaceManagement>().RaceList.Count > 0)
+                        {
+                            GetComponent<RaceManagement>().RaceList[0].RaceTime = -1;
+                        }
                         ActualVehicle[0].GetComponent<Vehicle>().AllowMovement(false);
 
 
@@ -566,6 +571,26 @@ public class CameraManagement : MonoBehaviour
 
 
 
+        }
+        // The custom shop and the closet are recorded by OnTriggerStay with their prompts; E is
+        // read here, once a frame, so a frame with no physics step or with several does not miss
+        // the press or take it twice. Opening either freezes camera control until something sets
+        // CanMoveCamera back.
+        if ((NearbyCustomShop.Count > 0) && (!GameObject.Find("OutOfFuel")) && (ActualVehicle.Count > 0) && (Time.timeScale != 0))
+        {
+            if ((Input.GetKeyDown(KeyCode.E)) || (Input.GetKeyDown(KeyCode.JoystickButton2)))
+            {
+                NearbyCustomShop[0].GetComponent<CustomShop>().Activate();
+                CanMoveCamera = false;
+            }
+        }
+        if ((NearbyCloset.Count > 0) && (NearbyMinigameMachine.Count == 0) && (ActualVehicle.Count == 0) && (Time.timeScale != 0))
+        {
+            if ((Input.GetKeyDown(KeyCode.E)) || (Input.GetKeyDown(KeyCode.JoystickButton2)))
+            {
+                NearbyCloset[0].GetComponent<Closet>().Activate();
+                CanMoveCamera = false;
+            }
         }
         // GetKey rather than GetKeyDown: while the key is held a soda is bought every frame, each
         // costing 1, until Cash is no longer above 0.
@@ -1054,8 +1079,7 @@ public class CameraManagement : MonoBehaviour
             other.gameObject.GetComponent<GarageDoor>().Opened = true;
 
         }
-        // The shop prompt needs a vehicle and no OutOfFuel screen; opening the shop freezes camera
-        // control until something sets CanMoveCamera back.
+        // The shop prompt needs a vehicle and no OutOfFuel screen; Update opens the shop on E.
         if ((other.gameObject.GetComponent<CustomShop>())&&(!GameObject.Find("OutOfFuel"))&& (ActualVehicle.Count > 0))
         {
             Interaction.SetActive(true);
@@ -1071,13 +1095,8 @@ public class CameraManagement : MonoBehaviour
 
             Interaction.transform.position = other.gameObject.transform.position + new Vector3(0, 0.75f, 0);
             Interaction.transform.LookAt(Camera.main.transform);
-            if ((Input.GetKeyDown(KeyCode.E)) || (Input.GetKeyDown(KeyCode.JoystickButton2)))
-            {
-
-                other.gameObject.GetComponent<CustomShop>().Activate();
-                CanMoveCamera = false;
-
-            }
+            NearbyCustomShop.Clear();
+            NearbyCustomShop.Add(other.gameObject);
 
         }
         // A closet is ignored while a minigame machine is in range so the two prompts do not both
@@ -1099,13 +1118,8 @@ public class CameraManagement : MonoBehaviour
 
                 Interaction.transform.position = other.gameObject.transform.position + new Vector3(0, 0.75f, 0);
                 Interaction.transform.LookAt(Camera.main.transform);
-                if ((Input.GetKeyDown(KeyCode.E)) || (Input.GetKeyDown(KeyCode.JoystickButton2)))
-                {
-
-                    other.gameObject.GetComponent<Closet>().Activate();
-                    CanMoveCamera = false;
-
-                }
+                NearbyCloset.Clear();
+                NearbyCloset.Add(other.gameObject);
             }
             // An open closet hides the prompt even if it was just shown above.
             if (other.gameObject.GetComponent<Closet>().Active)
@@ -1192,6 +1206,16 @@ public class CameraManagement : MonoBehaviour
 
             NearbySodaMachine.Clear();
 
+        }
+
+        if (other.gameObject.GetComponent<CustomShop>())
+        {
+            NearbyCustomShop.Clear();
+        }
+
+        if (other.gameObject.GetComponent<Closet>())
+        {
+            NearbyCloset.Clear();
         }
 
 

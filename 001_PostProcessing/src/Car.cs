@@ -104,6 +104,7 @@ public class Car : MonoBehaviour
 
                     else
                     {
+                        Colliders[axleCount].motorTorque = 0;
                         Colliders[axleCount].brakeTorque = BrakeForce * CrossPlatformInputManager.GetAxis("Brake/Reverse") + BoostSlider.value * CrossPlatformInputManager.GetAxis("Brake/Reverse");
                     }
                 }
@@ -116,7 +117,8 @@ public class Car : MonoBehaviour
 
                 else
                 {
-                    Colliders[axleCount].brakeTorque = BrakeForce * CrossPlatformInputManager.GetAxis("Accelerate") + BoostSlider.value * CrossPlatformInputManager.GetAxis("Brake/Reverse");
+                    Colliders[axleCount].motorTorque = 0;
+                    Colliders[axleCount].brakeTorque = BrakeForce * CrossPlatformInputManager.GetAxis("Accelerate") + BoostSlider.value * CrossPlatformInputManager.GetAxis("Accelerate");
                 }
             }
 

@@ -203,11 +203,18 @@ public class Hints : MonoBehaviour
         }
         else
         {
-            // Turning hints off also hides a hint that is on screen at the time.
+            // Turning hints off also hides a hint that is on screen at the time, control hints
+            // included.
             if (HintMenu.activeSelf == true)
             {
                 HintMenu.SetActive(false);
             }
+            PCCarHint.SetActive(false);
+            JoystickCarHint.SetActive(false);
+            PCHelicopterHint.SetActive(false);
+            JoystickHelicopterHint.SetActive(false);
+            PCPlaneHint.SetActive(false);
+            JoystickPlaneHint.SetActive(false);
         }
         // The first-purchase pointers stay on until the "PurchasedFirstVehicle" key is non-zero,
         // and they are updated even while hints are disabled.

@@ -35,7 +35,7 @@ public class LoadingScreen : MonoBehaviour
     void RandomImage()
     {
         int RandomValue = Random.Range(0, BackgroundImages.Length);
-        if (RandomValue == CurrentImage)
+        if (RandomValue == CurrentImage && BackgroundImages.Length > 1)
         {
             RandomImage();
         }

@@ -56,12 +56,20 @@ public class Plane : MonoBehaviour
     }
 
     /// <summary>
-    /// Forces are applied in FixedUpdate so they stay in step with the physics step.
+    /// Forces are applied in FixedUpdate so they stay in step with the physics step. Without
+    /// control the wheels lose their motor torque.
     /// </summary>
     void FixedUpdate()
     {
         if(Active && CanControl)
             Control();
+        else
+        {
+            for (int i = 0; i < WheelColliders.Length; i++)
+            {
+                WheelColliders[i].motorTorque = 0;
+            }
+        }
     }
 
     void Control()

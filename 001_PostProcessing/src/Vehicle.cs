@@ -230,8 +230,10 @@ public class Vehicle : MonoBehaviour {
     {
         transform.position = GaragePosition.position;
         transform.rotation = GaragePosition.rotation;
-        // Linear velocity is zeroed so the vehicle carries no speed out of the move.
+        // Linear and angular velocity are zeroed so the vehicle carries no speed or spin out of
+        // the move.
         GetComponent<Rigidbody>().velocity = Vector3.zero;
+        GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
         GetComponent<Rigidbody>().ResetInertiaTensor();
     }
 
