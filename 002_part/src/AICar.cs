@@ -31,20 +31,20 @@ public class AICar : MonoBehaviour
 		// Pos and Quat are shared scratch fields, overwritten by each of the four wheel reads in
 		// turn.
 		BLC.GetComponent<WheelCollider>().GetWorldPose(out Pos, out Quat);
-		BLM.GetComponent<Transform>().position = Pos;
-		BLM.GetComponent<Transform>().rotation = Quat;
+		BLM.transform.position = Pos;
+		BLM.transform.rotation = Quat;
 		
 		BRC.GetComponent<WheelCollider>().GetWorldPose(out Pos, out Quat);
-		BRM.GetComponent<Transform>().position = Pos;
-		BRM.GetComponent<Transform>().rotation = Quat;
+		BRM.transform.position = Pos;
+		BRM.transform.rotation = Quat;
 		
 		FLC.GetComponent<WheelCollider>().GetWorldPose(out Pos, out Quat);
-		FLM.GetComponent<Transform>().position = Pos;
-		FLM.GetComponent<Transform>().rotation = Quat;		
+		FLM.transform.position = Pos;
+		FLM.transform.rotation = Quat;		
 		
 		FRC.GetComponent<WheelCollider>().GetWorldPose(out Pos, out Quat);
-		FRM.GetComponent<Transform>().position = Pos;
-		FRM.GetComponent<Transform>().rotation = Quat;
+		FRM.transform.position = Pos;
+		FRM.transform.rotation = Quat;
 				
 		// Movement is a direct translate in local space, so the car keeps going forward even with
 		// no wheel torque.

@@ -8,7 +8,6 @@ public class CaraBonito : MonoBehaviour {
 	
 	public virtual void Update ()
 	{
-		bool i = true;
 		transform.LookAt(CameraWorks);
 		
 		// Counts down once per frame and flips the sprite each time it reaches zero, then resets
@@ -23,7 +22,7 @@ public class CaraBonito : MonoBehaviour {
 			if (sprite == false)
 				GetComponent<SpriteRenderer>().flipX = true;
 						
-			else if (sprite == i)
+			else if (sprite == true)
 				GetComponent<SpriteRenderer>().flipX = false;
 			
 			FlipDelay = 1;

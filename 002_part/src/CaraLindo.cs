@@ -18,8 +18,6 @@ public class CaraLindo : MonoBehaviour {
 
 	public virtual void Update ()
 	{
-		bool i = true;
-		
 		// Direction switches only after passing a bound, so the item may overshoot by up to one
 		// frame's movement.
 		if (transform.position.y > Top)
@@ -27,12 +25,12 @@ public class CaraLindo : MonoBehaviour {
 		if (transform.position.y < Bottom)
 			Up = true;
 		
-		if (Up == i)	
+		if (Up == true)	
 			transform.Translate(Vector3.up * Speed * Time.deltaTime);
 		
 		if (Up == false)
 			transform.Translate(Vector3.down * Speed * Time.deltaTime);
 		
-			transform.Rotate(Vector3.up * RotationSpeed * Time.deltaTime);
+		transform.Rotate(Vector3.up * RotationSpeed * Time.deltaTime);
 	}
 }

@@ -11,16 +11,13 @@ public class MiniMap : MonoBehaviour {
 		transform.position = new Vector3 (CameraWorks.position.x, 160, CameraWorks.position.z);
 		transform.rotation = CameraWorks.rotation;
 		
-		int orto = 90;
-		int zera = 0;
-		
 		Vector3 euler = transform.eulerAngles;
 		// Pitch is forced to 90 to look straight down and roll cleared, keeping only the target's
 		// yaw.
-		euler.x = orto;
+		euler.x = 90;
 		transform.eulerAngles = euler;
 		euler = transform.eulerAngles;
-		euler.z = zera;
+		euler.z = 0;
 		transform.eulerAngles = euler;		
 	}
 }

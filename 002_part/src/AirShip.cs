@@ -9,7 +9,7 @@ public class AirShip : MonoBehaviour {
 	public virtual void Update()
 	{
 		// Points must be non-empty and ActualPoint in range, or this indexing throws.
-		transform.LookAt(Points[ActualPoint].GetComponent<Transform>());		
+		transform.LookAt(Points[ActualPoint].transform);		
 		transform.Translate(Vector3.forward * Speed * Time.deltaTime);
 	}
 	
