@@ -243,8 +243,7 @@ public class CameraManagement : MonoBehaviour
             {
                 if (ActualVehicle.Count > 0)
                 {
-                    GameObject Vehicle0 = ActualVehicle[0];
-                    Vehicle0.GetComponent<Vehicle>().Deactivate();
+                    ActualVehicle[0].GetComponent<Vehicle>().Deactivate();
                 }
                 // Clear before Add so ActualVehicle keeps exactly one entry. The previous vehicle
                 // is deactivated first so two vehicles are never active together.

@@ -216,7 +216,7 @@ public class PCUI : MonoBehaviour
             }
         }
 
-        DesiredVehiclesValue = (float)Amount / (float)Vehicles.Length;
+        DesiredVehiclesValue = (float)Amount / Vehicles.Length;
         VehiclesSlider.value = 0;
         VehiclesLabel.text = Amount + "/" + Vehicles.Length;
 
@@ -230,7 +230,7 @@ public class PCUI : MonoBehaviour
             }
         }
 
-        DesiredRacesValue = (float)Amount1 / (float)Races.Length;
+        DesiredRacesValue = (float)Amount1 / Races.Length;
         RacesSlider.value = 0;
         RacesLabel.text = Amount1 + "/" + Races.Length;
 
@@ -244,12 +244,12 @@ public class PCUI : MonoBehaviour
             }
         }
 
-        DesiredAchievementsValue = (float)Amount2 / (float)Achievements.Length;
+        DesiredAchievementsValue = (float)Amount2 / Achievements.Length;
         AchievementsSlider.value = 0;
         AchievementsLabel.text = Amount2 + "/" + Achievements.Length;
 
         //Gears
-        DesiredGearsValue = (float)GearsCollected / (float)TotalGears;
+        DesiredGearsValue = (float)GearsCollected / TotalGears;
         GearsSlider.value = 0;
         GearsLabel.text = GearsCollected + "/" + TotalGears;
         TotalProgressSlider.value = 0;

@@ -62,10 +62,8 @@ public class Race : MonoBehaviour
         {
             for (int i = 0; i < OponentPointers.Length; i++)
             {
-                GameObject NewPointer = Instantiate(OponentPointerPrefab);
-                GameObject NewPointerIcon = Instantiate(OponentIconPrefab);
-                OponentPointers[i] = NewPointer;
-                OponentIcons[i] = NewPointerIcon;
+                OponentPointers[i] = Instantiate(OponentPointerPrefab);
+                OponentIcons[i] = Instantiate(OponentIconPrefab);
                 OponentPointers[i].SetActive(false);
                 OponentIcons[i].SetActive(false);
             }
@@ -128,7 +126,7 @@ public class Race : MonoBehaviour
             CountingDown = true;
             Checkpoints[CurrentCheckpoint].SetActive(true);
             UpdateCheckpointPointers();
-            ClockText.text = string.Empty + RaceTime.ToString("F1");
+            ClockText.text = RaceTime.ToString("F1");
             if (Oponents.Length > 0)
             {
                 for (int i = 0; i < Oponents.Length; i++)
@@ -276,7 +274,7 @@ public class Race : MonoBehaviour
         if (Active && !CountingDown)
         {
             Checkpoints[CurrentCheckpoint].SetActive(true);
-            ClockText.text = string.Empty + RaceTime.ToString("F1");
+            ClockText.text = RaceTime.ToString("F1");
             if(Oponents.Length == 0)
                 RaceTime -= Time.deltaTime;
             UpdateCheckpointPointers();
