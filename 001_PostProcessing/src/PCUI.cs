@@ -221,32 +221,32 @@ public class PCUI : MonoBehaviour
         VehiclesLabel.text = Amount + "/" + Vehicles.Length;
 
         //Races
-        int Amount1 = 0;
+        int AmountRacesFinished = 0;
         for (int i = 0; i < Races.Length; i++)
         {
             if (PlayerPrefs.GetInt("Race " + Races[i].GetComponent<Race>().RaceID + " Finished") == 1)
             {
-                Amount1 += 1;
+                AmountRacesFinished += 1;
             }
         }
 
-        DesiredRacesValue = (float)Amount1 / Races.Length;
+        DesiredRacesValue = (float)AmountRacesFinished / Races.Length;
         RacesSlider.value = 0;
-        RacesLabel.text = Amount1 + "/" + Races.Length;
+        RacesLabel.text = AmountRacesFinished + "/" + Races.Length;
 
         //Achievements
-        int Amount2 = 0;
+        int AmountAchievementsCompleted = 0;
         for (int i = 0; i < Achievements.Length; i++)
         {
             if (PlayerPrefs.GetInt("Achievement " + i + " Complete") == 1)
             {
-                Amount2 += 1;
+                AmountAchievementsCompleted += 1;
             }
         }
 
-        DesiredAchievementsValue = (float)Amount2 / Achievements.Length;
+        DesiredAchievementsValue = (float)AmountAchievementsCompleted / Achievements.Length;
         AchievementsSlider.value = 0;
-        AchievementsLabel.text = Amount2 + "/" + Achievements.Length;
+        AchievementsLabel.text = AmountAchievementsCompleted + "/" + Achievements.Length;
 
         //Gears
         DesiredGearsValue = (float)GearsCollected / TotalGears;

@@ -17,9 +17,9 @@ public class SodaMachine : MonoBehaviour
     /// </summary>
     public void Shoot()
     {
-        GameObject SourtCan = Instantiate(SodaPrefab, SodaSpawnPoint.position, SodaSpawnPoint.rotation);
-        SourtCan.GetComponent<Rigidbody>().AddForce(SourtCan.transform.forward * Force);
-        SODAS.Add(SourtCan);
+        GameObject SodaCan = Instantiate(SodaPrefab, SodaSpawnPoint.position, SodaSpawnPoint.rotation);
+        SodaCan.GetComponent<Rigidbody>().AddForce(SodaCan.transform.forward * Force);
+        SODAS.Add(SodaCan);
         GetComponent<Rigidbody>().AddForce(transform.up * KnockbackForce);
         DeleteOldSodas();
         GetComponent<AudioSource>().Play();
