@@ -251,7 +251,7 @@ public class CameraManagement : MonoBehaviour
                 ActualVehicle.Add(NearbyVehicle[0]);
                 ActualVehicle[0].GetComponent<Vehicle>().Activate();
                 // This stores a world position in a slot that elsewhere holds a local position;
-                // the next Update frame replaces it with the local offset at line 203.
+                // the next Update replaces it with the local offset.
                 CamerasPositions[FPVCameraModeID] = ActualVehicle[0].GetComponent<Vehicle>().FPVCameraPosition.position;
                 Interaction.SetActive(false);
                 NearbyVehicle.Clear();
@@ -365,7 +365,7 @@ public class CameraManagement : MonoBehaviour
         }
 
         // The underwater tint and depth of field switch on once the main camera is within 0.1 of
-        // DrownLevel, so the effect starts slightly before the drown check at line 284 triggers.
+        // DrownLevel, so the effect starts slightly before the drown check above triggers.
         if(Camera.main.transform.position.y< DrownLevel + 0.1f)
         {
 
@@ -684,8 +684,8 @@ public class CameraManagement : MonoBehaviour
         {
             if (ActualVehicle[0].GetComponent<Vehicle>().IsAPlane)
             {
-                // In a plane the right stick is left out of the idle check, matching line 795
-                // where stick input does not orbit the camera in a plane.
+                // In a plane the right stick is left out of the idle check, matching the look
+                // input below, where stick input does not orbit the camera in a plane.
                 if ((Input.GetAxis("Mouse X") == 0)&&(Input.GetAxis("Mouse Y") == 0))
                 {
 
