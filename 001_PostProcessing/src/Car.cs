@@ -166,16 +166,14 @@ public class Car : MonoBehaviour
     /// </summary>
     private float MediumRPM()
     {
-        float MediumRPM = 0;
+        float TotalRPM = 0;
 
         for (int axleCount = 0; axleCount < Colliders.Length; axleCount++)
         {
-            MediumRPM += Colliders[axleCount].rpm;
+            TotalRPM += Colliders[axleCount].rpm;
         }
 
-        MediumRPM = MediumRPM / Colliders.Length;
-
-        return MediumRPM;
+        return TotalRPM / Colliders.Length;
     }
 
     private void ControlTurning()

@@ -162,8 +162,7 @@ public class Plane : MonoBehaviour
         {
             value += WheelColliders[i].rpm;
         }
-        value = value / WheelColliders.Length;
-        return value;
+        return value / WheelColliders.Length;
     }
 
     void FuelManagement()
